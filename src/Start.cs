@@ -97,8 +97,8 @@ namespace MoviesCollection2
 		private StringCollection CollCovers     = new StringCollection();
 		private StringCollection CollFanarts    = new StringCollection();
 
-		private Bitmap bmpLoadingBar            = new Bitmap(Environment.CurrentDirectory + "\\gfx\\LoadingBar.png");
-		private Bitmap bmpMirror                = new Bitmap(Environment.CurrentDirectory + "\\gfx\\Mirror.png");
+		private Bitmap bmpLoadingBar            = new Bitmap(System.IO.File.OpenRead(Environment.CurrentDirectory + "\\gfx\\LoadingBar.png"));
+		private Bitmap bmpMirror                = new Bitmap(System.IO.File.OpenRead(Environment.CurrentDirectory + "\\gfx\\Mirror.png"));
 
 		private System.Drawing.Size CoverSize;
 		private System.Drawing.Size CoverSpace;

@@ -389,7 +389,7 @@ namespace MoviesCollection2
 		/// <param name="Alignment">Center, Middle, Left or Right</param>
 		/// <param name="Rotation">Rotation of the text.</param>
 		/// <param name="spriteEffect">Effects to apply (usualy SpriteEffects.None)</param>
-		public static void DrawText(string txt, ref SpriteBatch spriteBatch, SpriteFont MyFont, Vector2 Position, Microsoft.Xna.Framework.Graphics.Color FontColor, bool Shadow, Vector2 ShadowPosition, Microsoft.Xna.Framework.Graphics.Color ShadowColor, string Alignment, float Rotation, float Scale, SpriteEffects spriteEffect)
+		public static void DrawText(string txt, ref SpriteBatch spriteBatch, SpriteFont MyFont, Vector2 Position, Microsoft.Xna.Framework.Graphics.Color FontColor, bool Shadow, Vector2 ShadowPosition, Microsoft.Xna.Framework.Graphics.Color ShadowColor, string Alignment, float Rotation, float Scale, SpriteEffects spriteEffect = SpriteEffects.None)
 		{
 			Microsoft.Xna.Framework.Vector2 textSize	= MyFont.MeasureString(txt);
 			Microsoft.Xna.Framework.Vector2 Align		= Microsoft.Xna.Framework.Vector2.Zero;

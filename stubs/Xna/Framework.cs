@@ -65,7 +65,11 @@ namespace Microsoft.Xna.Framework
 			{
 				if (!initialized) { initialized = true; Initialize(); }
 				GameTime gameTime = new GameTime(DateTime.Now - started);
+				int focusLosses = form.FocusLosses;
 				Update(gameTime);
+				// A dialog that Update opened is closed now: the window that had the focus gets it
+				// back, as Windows does for the owner of a closed dialog.
+				if (focusLosses != form.FocusLosses && !form.IsDisposed && Application.OpenForms.Count == 1) { form.BeginInvoke(new MethodInvoker(delegate { form.Activate(); form.Focus(); })); }
 				if (!form.IsDisposed)
 				{
 					Draw(gameTime);
@@ -100,6 +104,7 @@ namespace Microsoft.Xna.Framework
 	{
 		internal System.Drawing.Bitmap BackBuffer;
 		internal bool MouseVisible = true;
+		internal int FocusLosses;
 		private bool hidden;
 
 		public GameForm()
@@ -109,6 +114,7 @@ namespace Microsoft.Xna.Framework
 			MouseEnter += delegate { ShowCursor(MouseVisible || ActiveForm != this); };
 			MouseLeave += delegate { ShowCursor(true); };
 			Deactivate += delegate { ShowCursor(true); };
+			LostFocus += delegate { FocusLosses++; };
 		}
 
 		private void ShowCursor(bool show)

@@ -196,6 +196,7 @@ namespace Microsoft.Xna.Framework.Graphics
 				tint.Matrix22 = color.B / 255f;
 				tint.Matrix33 = color.A / 255f;
 				attributes.SetColorMatrix(tint);
+				attributes.SetWrapMode(WrapMode.TileFlipXY);
 				g.DrawImage(texture.Bitmap, new System.Drawing.Rectangle(0, 0, src.Width, src.Height), src.X, src.Y, src.Width, src.Height, GraphicsUnit.Pixel, attributes);
 			}
 			g.Restore(state);

@@ -260,7 +260,7 @@ namespace MoviesCollection2
                     Image I = null; 
                     try
                     {
-                        I = Image.FromStream(Webclient.OpenRead(ImagesResults[SelectedResult]));
+                        I = Image.FromStream(new MemoryStream(Webclient.DownloadData(ImagesResults[SelectedResult])));
                     }
                     catch (Exception){}
                     CollImages.Add(SelectedResult, I);

@@ -319,7 +319,7 @@ namespace MoviesCollection2
 					{
 						try
 						{
-							Image thumbnail = Image.FromStream(webClient.OpenRead(this.ImagesResultsThumbs[i]));
+							Image thumbnail = Image.FromStream(new System.IO.MemoryStream(webClient.DownloadData(this.ImagesResultsThumbs[i])));
 							// The thumbnail is keyed by the full-size URL, so later handlers
 							// recover that URL from ImageKey.
 							this.ilImages.Images.Add(this.ImagesResults[i], thumbnail);
@@ -356,7 +356,7 @@ namespace MoviesCollection2
 					{
 						try
 						{
-							image = Image.FromStream(webClient.OpenRead(this.lvImages.SelectedItems[0].ImageKey));
+							image = Image.FromStream(new System.IO.MemoryStream(webClient.DownloadData(this.lvImages.SelectedItems[0].ImageKey)));
 						}
 						catch (Exception ex)
 						{
@@ -421,7 +421,7 @@ namespace MoviesCollection2
 					{
 						try
 						{
-							Image image = Image.FromStream(webClient.OpenRead(this.lvImages.SelectedItems[0].ImageKey));
+							Image image = Image.FromStream(new System.IO.MemoryStream(webClient.DownloadData(this.lvImages.SelectedItems[0].ImageKey)));
 							if (this.TypeImage.ToLower() == "cover")
 							{
 								try

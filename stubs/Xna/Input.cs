@@ -29,6 +29,7 @@ namespace Microsoft.Xna.Framework.Input
 
 		internal static void Attach(Form form)
 		{
+			state = new MouseState();
 			form.MouseMove += delegate(object sender, MouseEventArgs e) { state.X = e.X; state.Y = e.Y; };
 			form.MouseDown += delegate(object sender, MouseEventArgs e) { if (e.Button == MouseButtons.Left) { state.LeftButton = ButtonState.Pressed; } };
 			form.MouseUp += delegate(object sender, MouseEventArgs e) { if (e.Button == MouseButtons.Left) { state.LeftButton = ButtonState.Released; } };
@@ -54,6 +55,7 @@ namespace Microsoft.Xna.Framework.Input
 
 		internal static void Attach(Form form)
 		{
+			down.Clear();
 			form.KeyDown += delegate(object sender, KeyEventArgs e) { down.Add((Keys)e.KeyCode); };
 			form.KeyUp += delegate(object sender, KeyEventArgs e) { down.Remove((Keys)e.KeyCode); };
 			form.Deactivate += delegate { down.Clear(); };

@@ -31,8 +31,8 @@ namespace Microsoft.Xna.Framework.Input
 		{
 			state = new MouseState();
 			form.MouseMove += delegate(object sender, MouseEventArgs e) { state.X = e.X; state.Y = e.Y; };
-			form.MouseDown += delegate(object sender, MouseEventArgs e) { if (e.Button == MouseButtons.Left) { state.LeftButton = ButtonState.Pressed; } };
-			form.MouseUp += delegate(object sender, MouseEventArgs e) { if (e.Button == MouseButtons.Left) { state.LeftButton = ButtonState.Released; } };
+			form.MouseDown += delegate(object sender, MouseEventArgs e) { state.X = e.X; state.Y = e.Y; if (e.Button == MouseButtons.Left) { state.LeftButton = ButtonState.Pressed; } };
+			form.MouseUp += delegate(object sender, MouseEventArgs e) { state.X = e.X; state.Y = e.Y; if (e.Button == MouseButtons.Left) { state.LeftButton = ButtonState.Released; } };
 			form.MouseWheel += delegate(object sender, MouseEventArgs e) { state.ScrollWheelValue += e.Delta; };
 			form.Deactivate += delegate { state.LeftButton = ButtonState.Released; };
 		}

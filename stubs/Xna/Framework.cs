@@ -111,7 +111,7 @@ namespace Microsoft.Xna.Framework
 		{
 			DoubleBuffered = true;
 			KeyPreview = true;
-			MouseEnter += delegate { ShowCursor(MouseVisible || ActiveForm != this); };
+			MouseEnter += delegate { ShowCursor(MouseVisible || !ContainsFocus); };
 			MouseLeave += delegate { ShowCursor(true); };
 			Deactivate += delegate { ShowCursor(true); };
 			LostFocus += delegate { FocusLosses++; };

@@ -34,7 +34,8 @@ namespace Microsoft.Xna.Framework.Content
 			}
 			else if (typeof(T) == typeof(SoundEffect))
 			{
-				asset = new SoundEffect(File.ReadAllBytes(path + ".wav"));
+				if (!File.Exists(path + ".wav")) { throw new ContentLoadException("No file " + path + ".wav"); }
+				asset = new SoundEffect();
 			}
 			else
 			{
@@ -54,9 +55,7 @@ namespace Microsoft.Xna.Framework.Audio
 {
 	public class SoundEffect
 	{
-		internal readonly byte[] Wave;
-
-		internal SoundEffect(byte[] wave) { Wave = wave; }
+		internal SoundEffect() { }
 
 		/// <summary>
 		/// Plays nothing: there is no sound device.

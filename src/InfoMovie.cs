@@ -342,7 +342,7 @@ namespace MoviesCollection2
 		{
 			try
 			{
-				System.Diagnostics.Process.Start(Properties.Settings.Default.InfoSearch + "'" + this.movie.Title + "'");
+				Utility.ShellOpen(Properties.Settings.Default.InfoSearch + "'" + this.movie.Title + "'");
 			}
 			catch (Exception)
 			{

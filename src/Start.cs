@@ -1984,7 +1984,7 @@ namespace MoviesCollection2
 							{
 								// The trailer setting is used as a prefix, the title is appended
 								// in single quotes, and the shell opens the result.
-								System.Diagnostics.Process.Start(MoviesCollection2.Properties.Settings.Default.TrailerSearch + "'" + mv.Title + "'");
+								Utility.ShellOpen(MoviesCollection2.Properties.Settings.Default.TrailerSearch + "'" + mv.Title + "'");
 							}
 							catch (Exception) { }
 							return;
@@ -2021,7 +2021,7 @@ namespace MoviesCollection2
 							}
 							else
 							{
-								System.Diagnostics.Process.Start(mv.FileName);
+								Utility.ShellOpen(mv.FileName);
 							}
 						}
 						catch (Exception) { }

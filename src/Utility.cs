@@ -378,6 +378,24 @@ namespace MoviesCollection2
 		}
 		#endregion
 
+		#region Method: ShellOpen
+		public static void ShellOpen(string Target)
+		{
+			try
+			{
+				System.Diagnostics.Process.Start(Target);
+			}
+			catch (System.ComponentModel.Win32Exception)
+			{
+				// Mono can't open a file or an address through the shell: xdg-open does it there.
+				if (Environment.OSVersion.Platform == PlatformID.Win32NT) throw;
+				System.Diagnostics.ProcessStartInfo psi = new System.Diagnostics.ProcessStartInfo("xdg-open", "\"" + Target + "\"");
+				psi.UseShellExecute = false;
+				System.Diagnostics.Process.Start(psi);
+			}
+		}
+		#endregion
+
 		#region Method: DrawText
 		/// <summary>
 		/// Draws Text using the SpriteBatch.

@@ -116,11 +116,11 @@ namespace MoviesCollection2.Tests
 		}
 
 		/// <summary>
-		/// An executable script that writes its first argument into path.out.
+		/// An executable script that writes its first argument into path.out, whole when it appears.
 		/// </summary>
 		private static void Script(string path)
 		{
-			File.WriteAllText(path, "#!/bin/sh\necho \"$1\" > \"$0.out\"\n");
+			File.WriteAllText(path, "#!/bin/sh\necho \"$1\" > \"$0.tmp\" && mv \"$0.tmp\" \"$0.out\"\n");
 			Process.Start("chmod", "+x \"" + path + "\"").WaitForExit();
 		}
 
@@ -141,20 +141,27 @@ namespace MoviesCollection2.Tests
 		[Fact]
 		public void TrailerButtonOpensTheTrailerSearchForTheTitle()
 		{
+			// The default address goes through the shell: xdg-open, first on PATH, records it.
 			string movies = Harness.NewMovies("Alien");
-			Settings.Default.TrailerSearch = Path.Combine(movies, "trailer");
-			Script(Settings.Default.TrailerSearch + "'Alien'");
+			Script(Path.Combine(movies, "xdg-open"));
+			string path = Environment.GetEnvironmentVariable("PATH");
+			Environment.SetEnvironmentVariable("PATH", movies + ":" + path);
 			Start game = Harness.NewGame();
 			Func<Point> button = () =>
 			{
 				Rectangle box = Harness.Box(game, 0);
 				return new Point(box.Left + box.Width * 2 / 100 + box.Width / 8, box.Bottom - box.Height / 20);
 			};
-			Harness.Play(game,
-				() => Harness.Shown(game, 1),
-				Harness.Hover(game, 0),
-				Harness.Click(game, button, () => Harness.Zoomed(game, 0)),
-				() => File.Exists(Settings.Default.TrailerSearch + "'Alien'.out"));
+			try
+			{
+				Harness.Play(game,
+					() => Harness.Shown(game, 1),
+					Harness.Hover(game, 0),
+					Harness.Click(game, button, () => Harness.Zoomed(game, 0)),
+					() => File.Exists(Path.Combine(movies, "xdg-open.out")));
+			}
+			finally { Environment.SetEnvironmentVariable("PATH", path); }
+			Assert.Equal("http://www.youtube.com/results?search_query='Alien'", File.ReadAllText(Path.Combine(movies, "xdg-open.out")).Trim());
 		}
 
 		[Fact]

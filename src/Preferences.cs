@@ -538,10 +538,11 @@ namespace MoviesCollection2
 		private void btnOk_Click(object sender, EventArgs e)
 		{
 			Properties.Settings settings = Properties.Settings.Default;
-			// The movies are read again only when what the scan reads has changed.
+			// The movies are read again only when what the scan reads or works out has changed.
 			if (settings.MoviesPath != this.txtMoviesPath.Text || settings.MoviesPathRecursive != this.chkMoviesPathRecursive.Checked ||
 				settings.CoversPath != this.txtCoversPath.Text || settings.FanartsPath != this.txtFanartsPath.Text ||
-				settings.MoviesExts != this.txtMoviesExts.Text || settings.SubsExts != this.txtSubsExts.Text || settings.ImmsExts != this.txtImmsExts.Text)
+				settings.MoviesExts != this.txtMoviesExts.Text || settings.SubsExts != this.txtSubsExts.Text || settings.ImmsExts != this.txtImmsExts.Text ||
+				settings.DaysNewMovie != (int)this.nudDaysNewMovie.Value)
 			{
 				this.RefreshMovies = true;
 			}
@@ -613,15 +614,17 @@ namespace MoviesCollection2
 		}
 		private void btnSearchWallpaper_Click(object sender, EventArgs e)
 		{
+			// SearchImages saves the chosen wallpaper in the current directory: one was chosen
+			// when the file was written while the dialog was open.
+			string wallpaper = Path.Combine(Environment.CurrentDirectory, "Wallpaper.jpg");
+			DateTime written = File.GetLastWriteTime(wallpaper);
 			using (SearchImages searchImages = new SearchImages())
 			{
 				searchImages.TypeImage = "wallpaper";
 				searchImages.Title = string.Empty;
 				searchImages.ShowDialog();
 			}
-			// SearchImages saves the chosen wallpaper in the current directory.
-			string wallpaper = Path.Combine(Environment.CurrentDirectory, "Wallpaper.jpg");
-			if (File.Exists(wallpaper))
+			if (File.Exists(wallpaper) && File.GetLastWriteTime(wallpaper) != written)
 			{
 				this.txtWallpaper.Text = wallpaper;
 			}

@@ -927,7 +927,7 @@ namespace MoviesCollection2
 				if (!boolLoading && LastStepX == 0 && !MouseOnBar) { LoadCover(ref mv, false); }
 			}
 			else if (mv.Cover != null && mv.CoverFileName != String.Empty) { bmpCover = mv.Cover; }
-			else if (mv.Cover != null && mv.CoverFileName == String.Empty) { Utility.DestroyT2D(mv.Cover); }
+			else if (mv.Cover != null && mv.CoverFileName == String.Empty) { Utility.DestroyT2D(ref mv.Cover); }
 
 			Microsoft.Xna.Framework.Rectangle RectCoverW;
 			Microsoft.Xna.Framework.Rectangle RectCoverSubt;
@@ -1516,9 +1516,9 @@ namespace MoviesCollection2
 
 			MaxMoviesPos.X = n3 * (CoverSize.Width + CoverSpace.Width);
 			// With a partial last row, dp still points at that row's top. When the count divides
-			// evenly by the row count, the last cover has already moved dp one row down, so
+			// evenly by the columns (n3), the last cover has already moved dp one row down, so
 			// subtracting the row gap gives the bottom of the last row.
-			if (CollMovies.Count % n2 > 0)
+			if (n3 > 0 && CollMovies.Count % n3 > 0)
 			{
                 MaxMoviesPos.Y = dp.Y + CoverSize.Height;
             }
@@ -1549,7 +1549,7 @@ namespace MoviesCollection2
 
 				ClientRectangle = new System.Drawing.Size(Window.ClientBounds.Width, Window.ClientBounds.Height);
 
-				Utility.DestroyT2D(bmpBack);
+				Utility.DestroyT2D(ref bmpBack);
 
 				if (MoviesCollection2.Properties.Settings.Default.Wallpaper == String.Empty ||
 					(MoviesCollection2.Properties.Settings.Default.Wallpaper != String.Empty && !System.IO.File.Exists(MoviesCollection2.Properties.Settings.Default.Wallpaper)))
@@ -2093,14 +2093,14 @@ namespace MoviesCollection2
                                     }
                                     else
                                     {
-                                        Utility.DestroyT2D(mv.Fanart);
+                                        Utility.DestroyT2D(ref mv.Fanart);
                                         FanartID = -1;
                                         
                                     }
                                 }
-                                else if (mv.Fanart != null && mv.FanartFileName == String.Empty) { Utility.DestroyT2D(mv.Fanart); FanartID = -1; }
+                                else if (mv.Fanart != null && mv.FanartFileName == String.Empty) { Utility.DestroyT2D(ref mv.Fanart); FanartID = -1; }
                             }
-                            else { Utility.DestroyT2D(mv.Fanart); FanartID = -1; }
+                            else { Utility.DestroyT2D(ref mv.Fanart); FanartID = -1; }
                         }
                         else
                         {

@@ -22,7 +22,7 @@ namespace MoviesCollection2
 	public class Utility
 	{
 		#region Method: DestroyT2D
-		public static void DestroyT2D(Texture2D T2D)
+		public static void DestroyT2D(ref Texture2D T2D)
 		{
 			if (T2D != null)
 			{

@@ -115,6 +115,13 @@ namespace Microsoft.Xna.Framework
 			MouseLeave += delegate { ShowCursor(true); };
 			Deactivate += delegate { ShowCursor(true); };
 			LostFocus += delegate { FocusLosses++; };
+			// The title starts as the program's: its assembly title, else its name.
+			System.Reflection.Assembly entry = System.Reflection.Assembly.GetEntryAssembly();
+			if (entry != null)
+			{
+				System.Reflection.AssemblyTitleAttribute title = (System.Reflection.AssemblyTitleAttribute)Attribute.GetCustomAttribute(entry, typeof(System.Reflection.AssemblyTitleAttribute));
+				Text = title != null ? title.Title : entry.GetName().Name;
+			}
 		}
 
 		private void ShowCursor(bool show)

@@ -163,12 +163,23 @@ namespace MoviesCollection2.Tests
 				Harness.ExitsItself);
 			Assert.True(Settings.Default.ShowDebug);
 			Assert.Equal("jpg,png", Settings.Default.ImmsExts);
+			File.WriteAllText("Wallpaper.jpg", "from an earlier search");
 			Harness.WhileShown(() => { using (dialog = new Preferences()) { dialog.ShowDialog(); } }, () => dialog.Close(),
-				() => { if (dialog == null || !dialog.Visible) { return false; } dialog.txtImmsExts.Text = "png"; return true; },
+				() => { if (dialog == null || !dialog.Visible) { return false; } dialog.txtImmsExts.Text = "png"; dialog.txtWallpaper.Text = "Other.jpg"; return true; },
+				Harness.Press(() => dialog.btnSearchWallpaper),
+				Harness.Press(() => Harness.Dialog<SearchImages>() == null ? null : Harness.Dialog<SearchImages>().btnCancel),
+				() => Harness.Dialog<SearchImages>() == null,
+				Harness.Press(() => dialog.btnOk),
+				Harness.ExitsItself);
+			File.Delete("Wallpaper.jpg");
+			Assert.True(dialog.RefreshMovies);
+			Assert.Equal("png", Settings.Default.ImmsExts);
+			Assert.Equal("Other.jpg", Settings.Default.Wallpaper);
+			Harness.WhileShown(() => { using (dialog = new Preferences()) { dialog.ShowDialog(); } }, () => dialog.Close(),
+				() => { if (dialog == null || !dialog.Visible) { return false; } dialog.nudDaysNewMovie.Value = 0; return true; },
 				Harness.Press(() => dialog.btnOk),
 				Harness.ExitsItself);
 			Assert.True(dialog.RefreshMovies);
-			Assert.Equal("png", Settings.Default.ImmsExts);
 		}
 	}
 }

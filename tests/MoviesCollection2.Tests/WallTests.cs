@@ -44,6 +44,30 @@ namespace MoviesCollection2.Tests
 		}
 
 		[Fact]
+		public void FanartShowsAgainAfterShowFanartsIsTurnedOffAndOn()
+		{
+			Harness.NewMovies("Alien", "Brazil");
+			Harness.Picture(Path.Combine(Settings.Default.FanartsPath, "Alien.png"), 16, 9, Color.Blue);
+			Start game = Harness.NewGame();
+			Harness.Play(game,
+				() => Harness.Shown(game, 2),
+				() => { Harness.Hover(game, 0)(); return game.FanartID == 0; },
+				() => { Settings.Default.ShowFanart = false; Harness.Hover(game, 0)(); return game.FanartID == -1; },
+				() => { Settings.Default.ShowFanart = true; Harness.Hover(game, 0)(); return game.FanartID == 0; },
+				() => { Color fanart = Pixel(game, new Point(620, 60)); return fanart.B > 200 && fanart.R < 60; });
+		}
+
+		[Fact]
+		public void WallOfFullRowsFewerThanViewRowsEndsAtItsLastRow()
+		{
+			Harness.NewMovies("Alien", "Brazil", "Casablanca", "Dune");
+			Settings.Default.ViewRows = 3;
+			Start game = Harness.NewGame();
+			Harness.Play(game, () => Harness.Shown(game, 4));
+			Assert.Equal(game.CollMovies[3].Position.Bottom, Harness.Get<Point>(game, "MaxMoviesPos").Y);
+		}
+
+		[Fact]
 		public void WallScrollsByWheelKeysDragScrollBarAndLetterBar()
 		{
 			Harness.NewMovies("Alpha", "Bravo", "Charlie", "Delta", "Echo", "Foxtrot", "Golf", "Hotel", "India", "Juliet", "Kilo", "Lima");
@@ -188,13 +212,19 @@ namespace MoviesCollection2.Tests
 					shown = info.lblTitle.Text + " " + info.lblSubtitles.Text;
 					cover = info.pbCover.Image != null;
 					fanart = info.pbFanart.Image != null;
-					info.btnClose.PerformClick();
+					// A picture left from an earlier search: a cancelled search doesn't take it.
+					File.WriteAllText(Path.Combine(Settings.Default.FanartsPath, "Brazil.jpg"), "earlier");
+					info.btnSearchFanart.BeginInvoke(new MethodInvoker(info.btnSearchFanart.PerformClick));
 					return true;
 				},
+				Harness.Press(() => Harness.Dialog<SearchImages>() == null ? null : Harness.Dialog<SearchImages>().btnCancel),
+				() => Harness.Dialog<SearchImages>() == null,
+				Harness.Press(() => Harness.Dialog<InfoMovie>().btnClose),
 				() => Harness.Dialog<InfoMovie>() == null);
 			Assert.Equal("Brazil No", shown);
 			Assert.True(cover);
 			Assert.False(fanart);
+			Assert.Equal(string.Empty, game.CollAllMoviesFound.Rows.Find(Path.Combine(Settings.Default.MoviesPath, "Brazil.avi"))["FanartFileName"]);
 		}
 	}
 }

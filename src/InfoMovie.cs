@@ -300,17 +300,9 @@ namespace MoviesCollection2
 		}
 		private void SearchImage(string typeImage)
 		{
-			// SearchImages saves the chosen picture as Title.jpg in the covers or fanarts folder:
-			// one was chosen when the file was written while the dialog was open.
+			// SearchImages saves the chosen picture as Title.jpg in the covers or fanarts folder.
 			string fileName = Path.Combine(typeImage == "cover" ? Properties.Settings.Default.CoversPath : Properties.Settings.Default.FanartsPath, this.movie.Title + ".jpg");
-			DateTime written = File.GetLastWriteTime(fileName);
-			using (SearchImages searchImages = new SearchImages())
-			{
-				searchImages.TypeImage = typeImage;
-				searchImages.Title = this.movie.Title;
-				searchImages.ShowDialog();
-			}
-			if (File.Exists(fileName) && File.GetLastWriteTime(fileName) != written)
+			if (Utility.SearchImage(typeImage, this.movie.Title, fileName))
 			{
 				DataRow row = this.MainWindow.CollAllMoviesFound.Rows.Find(this.movie.FileName);
 				if (typeImage == "cover")

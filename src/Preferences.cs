@@ -614,17 +614,9 @@ namespace MoviesCollection2
 		}
 		private void btnSearchWallpaper_Click(object sender, EventArgs e)
 		{
-			// SearchImages saves the chosen wallpaper in the current directory: one was chosen
-			// when the file was written while the dialog was open.
+			// SearchImages saves the chosen wallpaper in the current directory.
 			string wallpaper = Path.Combine(Environment.CurrentDirectory, "Wallpaper.jpg");
-			DateTime written = File.GetLastWriteTime(wallpaper);
-			using (SearchImages searchImages = new SearchImages())
-			{
-				searchImages.TypeImage = "wallpaper";
-				searchImages.Title = string.Empty;
-				searchImages.ShowDialog();
-			}
-			if (File.Exists(wallpaper) && File.GetLastWriteTime(wallpaper) != written)
+			if (Utility.SearchImage("wallpaper", string.Empty, wallpaper))
 			{
 				this.txtWallpaper.Text = wallpaper;
 			}

@@ -344,6 +344,23 @@ namespace MoviesCollection2
 		}
 		#endregion
 
+		#region Method: SearchImage
+		/// <summary>
+		/// Shows SearchImages. True when it saved the chosen picture as FileName while it was open.
+		/// </summary>
+		public static bool SearchImage(string TypeImage, string Title, string FileName)
+		{
+			DateTime written = File.GetLastWriteTime(FileName);
+			using (SearchImages _search = new SearchImages())
+			{
+				_search.TypeImage	= TypeImage;
+				_search.Title		= Title;
+				_search.ShowDialog();
+			}
+			return File.Exists(FileName) && File.GetLastWriteTime(FileName) != written;
+		}
+		#endregion
+
 		#region Method: GetProxyServerName
 		public static string GetProxyServerName()
 		{

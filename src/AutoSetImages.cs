@@ -28,8 +28,8 @@ namespace MoviesCollection2
         private bool SetAllMovies; 
         private List<string> ImagesResults, ImagesResultsSizes;
         /// <summary>
-        /// Downloaded images keyed by result index for the current movie, cleared for each new
-        /// movie.
+        /// Downloaded images keyed by result index for the current movie, disposed and cleared for
+        /// each new movie.
         /// </summary>
         private SortedList<int, Image> CollImages;
 
@@ -140,7 +140,10 @@ namespace MoviesCollection2
             if (ImagesResults != null)
                 ImagesResults.Clear();
             if (CollImages != null)
+            {
+                foreach (Image I in CollImages.Values.Where(I => I != null)) I.Dispose();
                 CollImages.Clear();
+            }
             else
                 CollImages = new SortedList<int, Image>();
             lbListImages.Items.Clear();
@@ -370,7 +373,15 @@ namespace MoviesCollection2
                     {
                         MessageBox.Show(ex.Message, "Error delete file", MessageBoxButtons.OK, MessageBoxIcon.Error);
                     }
-                    pbImage.Image.Save(FanartPath, ImageFormat.Jpeg);
+                    try
+                    {
+                        pbImage.Image.Save(FanartPath, ImageFormat.Jpeg);
+                    }
+                    catch (Exception)
+                    {
+                        MessageBox.Show("Error during save image!", "Movies Collection 2", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        return;
+                    }
                     MainWindow.CollAllMoviesFound.Rows.Find(Row["FileName"].ToString())["FanartFileName"] = FanartPath;
                     MainWindow.CollAllMoviesFound.WriteXml(MainWindow.MoviesXML);
                 }

@@ -309,6 +309,9 @@ namespace MoviesCollection2
 			{
 				MessageBox.Show("Problems with Servers! Try later!", "Movies Collection 2 - Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
 			}
+			// The form takes no clicks while the thumbnails load, so that no handler runs inside the
+			// loop.
+			this.Enabled = false;
 			if (this.ImagesResults != null && this.ImagesResultsThumbs != null && this.ImagesResultsSizes != null)
 			{
 				// The three lists are read in step by i; a result whose thumbnail fails to load,
@@ -338,6 +341,7 @@ namespace MoviesCollection2
 					Application.DoEvents();
 				}
 			}
+			this.Enabled = true;
 			if (this.lvImages.Items.Count == 0)
 			{
 				this.lblState.Text = "No images found!";

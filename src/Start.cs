@@ -99,6 +99,7 @@ namespace MoviesCollection2
 
 		private Bitmap bmpLoadingBar            = new Bitmap(System.IO.File.OpenRead(Environment.CurrentDirectory + "\\gfx\\LoadingBar.png"));
 		private Bitmap bmpMirror                = new Bitmap(System.IO.File.OpenRead(Environment.CurrentDirectory + "\\gfx\\Mirror.png"));
+		private Texture2D t2dMirroring;
 
 		private System.Drawing.Size CoverSize;
 		private System.Drawing.Size CoverSpace;
@@ -379,7 +380,7 @@ namespace MoviesCollection2
 							System.Drawing.Rectangle DrawRect = Utility.FitImage(new System.Drawing.Size(Fanart.Width, Fanart.Height), ClientRectangle);
 							spriteBatch.Draw(
 								Fanart,
-								new Microsoft.Xna.Framework.Rectangle(0, 0, DrawRect.Width, DrawRect.Height),
+								Utility.SystemRectToXNA(DrawRect),
 								Alpha);
 						}
 					}
@@ -456,8 +457,8 @@ namespace MoviesCollection2
 							using (Bitmap BoxWhiteLoading = new Bitmap(RectLoad.Width, RectLoad.Height))
 							{
 								using (Graphics g = Graphics.FromImage(BoxWhiteLoading))
+								using (TextureBrush brush = new TextureBrush(bmpLoadingBar))
 								{
-									TextureBrush brush = new TextureBrush(bmpLoadingBar);
 									g.FillRectangle(brush, 0, 0, BoxWhiteLoading.Width, BoxWhiteLoading.Height);
 								}
 								Texture2D BoxWhiteLoadingT2D = Utility.BitmapToTexture2D(GraphicsDevice, BoxWhiteLoading);
@@ -491,11 +492,12 @@ namespace MoviesCollection2
 							using (Bitmap bmpDest = new Bitmap(RectDestMirroring.Width, RectDestMirroring.Height))
 							{
 								using (Graphics g = Graphics.FromImage(bmpDest))
+								using (TextureBrush brush = new TextureBrush(bmpMirror))
 								{
-									TextureBrush brush = new TextureBrush(bmpMirror);
 									g.FillRectangle(brush, 0, 0, bmpDest.Width, bmpDest.Height);
 								}
-								Texture2D t2dMirroring = Utility.BitmapToTexture2D(GraphicsDevice, bmpDest);
+								Utility.DestroyT2D(ref t2dMirroring);
+								t2dMirroring = Utility.BitmapToTexture2D(GraphicsDevice, bmpDest);
 
 								spriteBatch.Draw(
 										t2dMirroring,
@@ -593,7 +595,7 @@ namespace MoviesCollection2
 					 * Draw title and dimension of title
 					 ************************************/
 
-					if (SelMovie >= 0 && CollMovies.Count >= SelMovie)
+					if (SelMovie >= 0 && CollMovies.Count > SelMovie)
 					{
 						byte ZoomByte255 = (byte)(CollMovies[SelMovie].Zoom * 255 / MoviesCollection2.Properties.Settings.Default.ZoomMax);
 						int MovTi = Utility.RoundInt32(MyFontRegular.MeasureString(CollMovies[SelMovie].Title).X);
@@ -1655,7 +1657,10 @@ namespace MoviesCollection2
 				}
 				else { mv.Cover = null; }
 			}
-			catch (Exception) { }
+			catch (ThreadAbortException) { }
+			// A file that can't be read shows the default DVD, so that it isn't read again each
+			// frame; an aborted loader leaves the cover unset.
+			catch (Exception) { mv.Cover = bmpDefaultDVD; }
 		}
 
 		private void LoadAllFanarts()
@@ -2247,6 +2252,7 @@ namespace MoviesCollection2
 				pStats.WaitForExit(100);
 
 				String StrStats = stdOutput.ReadToEnd();
+				pStats.Dispose();
 				// The duration is taken as the 8 characters "hh:mm:ss" after "Duration: ".
 				mv.Duration = StrStats.Substring(StrStats.IndexOf("Duration: ") + "Duration: ".Length, "00:00:00".Length);
 
@@ -2281,6 +2287,7 @@ namespace MoviesCollection2
 				pStats.WaitForExit(100);
 
 				String StrStats = stdOutput.ReadToEnd();
+				pStats.Dispose();
 
 				if (StrStats.IndexOf("vids ") >= 0)
 				{

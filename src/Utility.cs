@@ -490,7 +490,6 @@ namespace MoviesCollection2
 				Text = Text.Replace("_"," ");
 				Text = Text.Replace("."," ");
 				Text = Text.Replace(","," ");
-				Text = Text.Replace(" ","%20");
 				Text = Text.Replace("à","a");
 				Text = Text.Replace("á","a");
 				Text = Text.Replace("è","e");
@@ -503,7 +502,7 @@ namespace MoviesCollection2
 				Text = Text.Replace("ç","c");
 				
 				//search value
-				string strURL = "http://www.google.com/images?q=" + Text;
+				string strURL = "http://www.google.com/images?q=" + Uri.EscapeDataString(Text);
 
 				//get from image size
 				if (!ImageSize.Equals(string.Empty))
@@ -535,9 +534,15 @@ namespace MoviesCollection2
 
 				string Url	= string.Empty;
 				
-				Url		= resultData.ReadToEnd();
-
-				webResponse.Close();
+				try
+				{
+					Url		= resultData.ReadToEnd();
+				}
+				finally
+				{
+					resultData.Close();
+					webResponse.Close();
+				}
 				 
 				// "a" returns the raw page, "i" full image URLs, "t" thumbnails and "s" sizes. Any
 				// other Type leaves the list empty.

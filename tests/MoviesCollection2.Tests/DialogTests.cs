@@ -79,6 +79,7 @@ namespace MoviesCollection2.Tests
 			Assert.Equal(new[] { "Alien icon.png" }, Names(search("i", "", "t")));
 			Assert.Equal(new[] { "200x400", "900x400", "100x100" }, search("", "", "s").ToArray());
 			Assert.Empty(Utility.GoogleSearchImages("Heat", 0, "", "", "i", "localhost", server.Port));
+			Assert.Empty(Utility.GoogleSearchImages("Alien & Heat", 0, "", "", "i", "localhost", server.Port));
 		}
 
 		[Fact]
@@ -142,6 +143,20 @@ namespace MoviesCollection2.Tests
 			Assert.Equal(dune, game.CollAllMoviesFound.Rows.Find(Path.Combine(Settings.Default.MoviesPath, "Dune.avi"))["CoverFileName"]);
 			Assert.Contains("Alien.jpg", File.ReadAllText("Movies.xml"));
 			Assert.True(File.Exists(Path.Combine(Settings.Default.CoversPath, "Alien.jpg")));
+			// A fanart that can't be saved is told, and the run stays on its movie.
+			Settings.Default.FanartsPath = Path.Combine(Settings.Default.FanartsPath, "missing");
+			bool running = false;
+			Harness.WhileShown(() => { using (dialog = new AutoSetImages()) { dialog.MainWindow = game; dialog.TypeImage = "Fanarts"; dialog.ShowDialog(); } }, () => dialog.Close(),
+				Harness.Press(() => Harness.Button("Movies Collection 2 - Auto Set Images", "Set only missed")),
+				Harness.Press(() => Harness.Button("Request confirm", "Yes")),
+				Harness.Press(() => Harness.Get<System.Windows.Forms.PictureBox>(dialog, "pbImage").Image == null ? null : Harness.Get<System.Windows.Forms.Button>(dialog, "btnOk")),
+				Harness.Press(() => Harness.Button("Movies Collection 2", "OK")),
+				() => { running = dialog.Size == dialog.MaximumSize; return Harness.Window("Movies Collection 2") == null; },
+				Harness.Press(() => Harness.Button("Movies Collection 2 - Auto Set Images", "Close")),
+				Harness.Press(() => Harness.Button("Reqeust confirm", "Yes")),
+				Harness.ExitsItself);
+			Assert.True(running, "the run stays on the movie");
+			Assert.Equal(string.Empty, game.CollAllMoviesFound.Rows.Find(Path.Combine(Settings.Default.MoviesPath, "Alien.avi"))["FanartFileName"]);
 		}
 
 		[Fact]

@@ -68,6 +68,18 @@ namespace MoviesCollection2.Tests
 		}
 
 		[Fact]
+		public void DrawOutlivesAReloadThatEmptiesTheListUnderAHoveredCover()
+		{
+			Harness.NewMovies("Alien");
+			Start game = Harness.NewGame();
+			Harness.Play(game,
+				() => Harness.Shown(game, 1),
+				Harness.Hover(game, 0),
+				// As the scan's thread does, between the hover test and the draw of a tick.
+				() => { game.CollMovies.Clear(); Harness.Call(game, "Draw", new Microsoft.Xna.Framework.GameTime(TimeSpan.Zero)); return true; });
+		}
+
+		[Fact]
 		public void WallScrollsByWheelKeysDragScrollBarAndLetterBar()
 		{
 			Harness.NewMovies("Alpha", "Bravo", "Charlie", "Delta", "Echo", "Foxtrot", "Golf", "Hotel", "India", "Juliet", "Kilo", "Lima");

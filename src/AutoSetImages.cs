@@ -141,7 +141,7 @@ namespace MoviesCollection2
                 ImagesResults.Clear();
             if (CollImages != null)
             {
-                foreach (Image I in CollImages.Values.Where(I => I != null)) I.Dispose();
+                foreach (Image I in CollImages.Values) if (I != null) I.Dispose();
                 CollImages.Clear();
             }
             else

@@ -52,15 +52,15 @@ namespace MoviesCollection2
 			// and negative values fall through to "bytes".
 			if (Bytes >= (1024 * 1024 * 1024))
 			{
-				strB = string.Format("{0} Gb", Math.Round(((float)Bytes/(1024 * (float)(1024 * 1024))),2));
+				strB = string.Format("{0} Gb", Math.Round(((float)Bytes/(1024 * 1024 * 1024)),2));
 			}
 			else if (Bytes >= (1024 * 1024))
 			{
-				strB = string.Format("{0} Mb", Math.Round(((float)Bytes/(1024 * (float)1024)),2));
+				strB = string.Format("{0} Mb", Math.Round(((float)Bytes/(1024 * 1024)),2));
 			}
 			else if (Bytes >= 1024)
 			{
-				strB = string.Format("{0} Kb", Math.Round((Bytes/(float)1024),2));
+				strB = string.Format("{0} Kb", Math.Round((Bytes/1024f),2));
 			}
 			else
 			{
@@ -157,8 +157,7 @@ namespace MoviesCollection2
 		#region Method: SystemRectToXNA
 		public static Microsoft.Xna.Framework.Rectangle SystemRectToXNA(System.Drawing.Rectangle rect)
 		{
-			Microsoft.Xna.Framework.Rectangle Res = new Microsoft.Xna.Framework.Rectangle(rect.X, rect.Y, rect.Width , rect.Height);
-			return Res;
+			return new Microsoft.Xna.Framework.Rectangle(rect.X, rect.Y, rect.Width , rect.Height);
 		}
 		#endregion
 
@@ -364,8 +363,6 @@ namespace MoviesCollection2
 		#region Method: GetProxyServerName
 		public static string GetProxyServerName()
 		{
-			WebProxy wp = new WebProxy();
-
 			try
 			{
 				// Any failure, including having no proxy configured, yields "Not Specified".
@@ -381,8 +378,6 @@ namespace MoviesCollection2
 		#region Method: GetProxyServerPort
 		public static int GetProxyServerPort()
 		{
-			WebProxy wp = new WebProxy();
-
 			try
 			{
 				// Any failure yields 0.
@@ -532,11 +527,11 @@ namespace MoviesCollection2
 
 				StreamReader resultData = new StreamReader(webResponse.GetResponseStream());
 
-				string Url	= string.Empty;
+				string Page	= string.Empty;
 				
 				try
 				{
-					Url		= resultData.ReadToEnd();
+					Page	= resultData.ReadToEnd();
 				}
 				finally
 				{
@@ -548,19 +543,19 @@ namespace MoviesCollection2
 				// other Type leaves the list empty.
 				if (Type.ToLower() == "a")
 				{
-					Result.Add(Url);
+					Result.Add(Page);
 				}
 				else if (Type.ToLower() == "i")
 				{
-					Result = ExtractImgURLs(Url, MaxResults);
+					Result = ExtractImgURLs(Page, MaxResults);
 				}
 				else if (Type.ToLower() == "t")
 				{
-					Result = ExtractImgThumbURLs(Url, MaxResults);
+					Result = ExtractImgThumbURLs(Page, MaxResults);
 				}
 				else if (Type.ToLower() == "s")
 				{
-					Result = ExtractImgSizes(Url, MaxResults);
+					Result = ExtractImgSizes(Page, MaxResults);
 				}
 			}
 			catch (Exception e)
@@ -652,17 +647,17 @@ namespace MoviesCollection2
 			string matchPattern = @"<a.*?href=[""'].*?[?&]imgurl=(?<url>.*?)&.*?h=(?<h>.*?)&.*?w=(?<w>.*?)&.*?[""'].*?>.*?</a>";
 			
 			MatchCollection matches	= Regex.Matches(str, matchPattern, RegexOptions.IgnoreCase);
-			List<string>resultURLs	= new List<string>();
+			List<string>resultSizes	= new List<string>();
 
 			foreach (Match match in matches)
 			{
 				if (match.Groups["url"].Value.StartsWith("http://") || match.Groups["url"].Value.StartsWith("https://"))
 				{
-					resultURLs.Add(match.Groups["w"].Value + "x" + match.Groups["h"].Value);
+					resultSizes.Add(match.Groups["w"].Value + "x" + match.Groups["h"].Value);
 
 					if (MaxResults != 0)
 					{
-						if (resultURLs.Count >= MaxResults)
+						if (resultSizes.Count >= MaxResults)
 						{
 							break;
 						}
@@ -670,7 +665,7 @@ namespace MoviesCollection2
 				}
 			}
 			
-			return resultURLs;
+			return resultSizes;
 		}
 		#endregion
 

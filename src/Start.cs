@@ -228,7 +228,7 @@ namespace MoviesCollection2
 
 			MainWindow = (System.Windows.Forms.Form)System.Windows.Forms.Form.FromHandle(Window.Handle);
 			this.IsMouseVisible = false;
-			Window.Title += " - Version " + Application.ProductVersion.ToString();
+			Window.Title += " - Version " + Application.ProductVersion;
 
 			PreviousMouseState = Mouse.GetState();
 
@@ -582,7 +582,7 @@ namespace MoviesCollection2
 							spriteBatch.Draw(
 								barSkin,
 								Utility.SystemRectToXNA(RectBar),
-								new System.Nullable<Microsoft.Xna.Framework.Rectangle>(new Microsoft.Xna.Framework.Rectangle(0, 0, barSkin.Width, barSkin.Height)),
+								new Microsoft.Xna.Framework.Rectangle(0, 0, barSkin.Width, barSkin.Height),
 								Alpha,
 								0,
 								Microsoft.Xna.Framework.Vector2.Zero,
@@ -602,7 +602,7 @@ namespace MoviesCollection2
 						int w = Utility.RoundInt32(250 / DimScale);
 						// The title box is 250 reference pixels wide. When the title at 0.2 scale
 						// would not fit, the box is sized to 0.22 scale, leaving a 10% margin.
-						if ((MovTi * (0.2f / DimScale)) > (float)w) { w = Utility.RoundInt32(MovTi * (0.22f / DimScale)); }
+						if ((MovTi * (0.2f / DimScale)) > w) { w = Utility.RoundInt32(MovTi * (0.22f / DimScale)); }
 						System.Drawing.Rectangle TitleRect = new System.Drawing.Rectangle(
 								(ClientRectangle.Width - w) / 2,
 								Utility.RoundInt32(4 / DimScale),
@@ -961,7 +961,7 @@ namespace MoviesCollection2
 			spriteBatch.Draw(
 				bmpCover,
 				RectCoverW,
-				new System.Nullable<Microsoft.Xna.Framework.Rectangle>(new Microsoft.Xna.Framework.Rectangle(0, 0, bmpCover.Width, bmpCover.Height)),
+				new Microsoft.Xna.Framework.Rectangle(0, 0, bmpCover.Width, bmpCover.Height),
 				Microsoft.Xna.Framework.Graphics.Color.White);
 
 			if (!MoviesCollection2.Properties.Settings.Default.HideBoxCase)
@@ -974,7 +974,7 @@ namespace MoviesCollection2
 				spriteBatch.Draw(
 					bmpSubtitles,
 					RectCoverSubt,
-					new System.Nullable<Microsoft.Xna.Framework.Rectangle>(new Microsoft.Xna.Framework.Rectangle(0, 0, bmpSubtitles.Width, bmpSubtitles.Height)),
+					new Microsoft.Xna.Framework.Rectangle(0, 0, bmpSubtitles.Width, bmpSubtitles.Height),
 					Microsoft.Xna.Framework.Graphics.Color.White);
 			}
 
@@ -995,7 +995,7 @@ namespace MoviesCollection2
 					spriteBatch.Draw(
 							bmpCover,
 							RectCoverW,
-							new System.Nullable<Microsoft.Xna.Framework.Rectangle>(new Microsoft.Xna.Framework.Rectangle(0, 0, bmpCover.Width, bmpCover.Height)),
+							new Microsoft.Xna.Framework.Rectangle(0, 0, bmpCover.Width, bmpCover.Height),
 							MirroringAlpha,
 							0,
 							Microsoft.Xna.Framework.Vector2.Zero,
@@ -1007,7 +1007,7 @@ namespace MoviesCollection2
 						spriteBatch.Draw(
 							bmpDVDBox, 
 							Utility.SystemRectToXNA(RectBoxMirror), 
-							new System.Nullable<Microsoft.Xna.Framework.Rectangle>(new Microsoft.Xna.Framework.Rectangle(0, 0, bmpDVDBox.Width, bmpDVDBox.Height)), 
+							new Microsoft.Xna.Framework.Rectangle(0, 0, bmpDVDBox.Width, bmpDVDBox.Height), 
 							MirroringAlpha,
 							0,
 							Microsoft.Xna.Framework.Vector2.Zero,
@@ -1050,7 +1050,7 @@ namespace MoviesCollection2
 							spriteBatch.Draw(
 									bmpTrailer, 
 									Utility.SystemRectToXNA(RectBoxBtn2),
-									new System.Nullable<Microsoft.Xna.Framework.Rectangle>(new Microsoft.Xna.Framework.Rectangle(0, 0, bmpTrailer.Width, bmpTrailer.Height)), 
+									new Microsoft.Xna.Framework.Rectangle(0, 0, bmpTrailer.Width, bmpTrailer.Height), 
 									color1, 
 									0, 
 									Microsoft.Xna.Framework.Vector2.Zero, 
@@ -1093,7 +1093,7 @@ namespace MoviesCollection2
 							spriteBatch.Draw(
 									bmpInfo,
 									Utility.SystemRectToXNA(RectBoxBtn2), 
-									new System.Nullable<Microsoft.Xna.Framework.Rectangle>(new Microsoft.Xna.Framework.Rectangle(0, 0, bmpInfo.Width, bmpInfo.Height)), 
+									new Microsoft.Xna.Framework.Rectangle(0, 0, bmpInfo.Width, bmpInfo.Height), 
 									color1, 
 									0, 
 									Microsoft.Xna.Framework.Vector2.Zero,
@@ -1142,11 +1142,11 @@ namespace MoviesCollection2
                     RectBox.Top - 15 * RectBox.Width / 100,
                     40 * RectBox.Width / 100,
                     40 * RectBox.Width / 100),
-                    new System.Nullable<Microsoft.Xna.Framework.Rectangle>(new Microsoft.Xna.Framework.Rectangle(0, 0, bmpNewOn.Width, bmpNewOn.Height)), Microsoft.Xna.Framework.Graphics.Color.White,
+                    new Microsoft.Xna.Framework.Rectangle(0, 0, bmpNewOn.Width, bmpNewOn.Height), Microsoft.Xna.Framework.Graphics.Color.White,
                     0,
                     Microsoft.Xna.Framework.Vector2.Zero,
                     SpriteEffects.None,
-                    (float)1.0);
+                    1.0f);
             }
         }
 
@@ -1463,10 +1463,10 @@ namespace MoviesCollection2
 		{
 			System.Drawing.Point dp = new System.Drawing.Point(0, 0);
 			int n1 = 0;
-			int n2 = MoviesCollection2.Properties.Settings.Default.ViewRows;
+			int Rows = MoviesCollection2.Properties.Settings.Default.ViewRows;
 			// Number of columns, that is the covers per row: the count divided by ViewRows,
 			// rounded up. With 25 movies in 3 rows that is 9, giving rows of 9, 9 and 7.
-			int n3 = (float)CollMovies.Count % (float)n2 > 0 ? (CollMovies.Count / n2) + 1 : (CollMovies.Count / n2);
+			int Columns = CollMovies.Count % Rows > 0 ? (CollMovies.Count / Rows) + 1 : (CollMovies.Count / Rows);
 
 			BottomBarLetters.Clear();
 			BottomBarLettersRect.Clear();
@@ -1487,9 +1487,9 @@ namespace MoviesCollection2
 				CollMovies[n1c].Position = new System.Drawing.Rectangle(dp.X, dp.Y, CoverSize.Width, CoverSize.Height);
 
 				n1++;
-				// Wraps to the next row after n3 covers. With one row the wall never wraps and
+				// Wraps to the next row after Columns covers. With one row the wall never wraps and
 				// dp.Y stays 0.
-				if (n2 > 1 && n1 >= n3)
+				if (Rows > 1 && n1 >= Columns)
 				{
 					dp = new System.Drawing.Point(0, dp.Y + CoverSize.Height + CoverSpace.Height);
 					n1 = 0;
@@ -1503,7 +1503,7 @@ namespace MoviesCollection2
 				// Every letter gets an equal share of the window width; for example, 20 letters in
 				// a 1000 px window are 50 px each. The letters keep the order of CollMovies, so
 				// they are alphabetical only when the list is sorted by title.
-				float Lrect = (float)ClientRectangle.Width / (float)BottomBarLetters.Count;
+				float Lrect = (float)ClientRectangle.Width / BottomBarLetters.Count;
 				for (int n1c = 0; n1c < BottomBarLetters.Count; n1c++)
 				{
 					BottomBarLettersRect.Add(
@@ -1516,11 +1516,11 @@ namespace MoviesCollection2
 			}
 
 
-			MaxMoviesPos.X = n3 * (CoverSize.Width + CoverSpace.Width);
+			MaxMoviesPos.X = Columns * (CoverSize.Width + CoverSpace.Width);
 			// With a partial last row, dp still points at that row's top. When the count divides
-			// evenly by the columns (n3), the last cover has already moved dp one row down, so
+			// evenly by Columns, the last cover has already moved dp one row down, so
 			// subtracting the row gap gives the bottom of the last row.
-			if (n3 > 0 && CollMovies.Count % n3 > 0)
+			if (Columns > 0 && CollMovies.Count % Columns > 0)
 			{
                 MaxMoviesPos.Y = dp.Y + CoverSize.Height;
             }
@@ -2165,7 +2165,7 @@ namespace MoviesCollection2
             // px wall in a 1000 px window with a 60 px bar gives 2000 / 940, about 2.13. The value
             // is zero or negative when the wall fits, which is why the bar is only used when
             // MaxMoviesPos.X exceeds the window width.
-            RappWall = (float)(MaxMoviesPos.X - ClientRectangle.Width) / (float)(ClientRectangle.Width - SizeBar.Width);
+            RappWall = (float)(MaxMoviesPos.X - ClientRectangle.Width) / (ClientRectangle.Width - SizeBar.Width);
             // The bar position is rederived from CoversPos on every tick, so CoversPos is the
             // state that counts. Moves of RectBar elsewhere last only until this line runs.
             RectBar = new System.Drawing.Rectangle(Utility.RoundInt32(-CoversPos.X / RappWall), BottomBarRect.Top - SizeBar.Height, SizeBar.Width, SizeBar.Height);
@@ -2245,13 +2245,13 @@ namespace MoviesCollection2
                 pStats.StartInfo.CreateNoWindow = true;
 				pStats.Start();
 
-				System.IO.StreamReader stdOutput = pStats.StandardError;
+				System.IO.StreamReader stdError = pStats.StandardError;
 				// ReadToEnd blocks until the tool closes its stream, so the whole report is read
 				// even though the wait is only 100 ms. Reading only after an unbounded wait could
 				// hang once the pipe buffer fills.
 				pStats.WaitForExit(100);
 
-				String StrStats = stdOutput.ReadToEnd();
+				String StrStats = stdError.ReadToEnd();
 				pStats.Dispose();
 				// The duration is taken as the 8 characters "hh:mm:ss" after "Duration: ".
 				mv.Duration = StrStats.Substring(StrStats.IndexOf("Duration: ") + "Duration: ".Length, "00:00:00".Length);

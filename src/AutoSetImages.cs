@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
-using System.Linq;
 using System.Net;
 using System.Windows.Forms;
 namespace MoviesCollection2
@@ -172,7 +171,7 @@ namespace MoviesCollection2
                     StartEndProcedure(false);
                     return;
                 }
-                if (ImagesResults.Count() > 0)
+                if (ImagesResults.Count > 0)
                 {
                     for(int i=0;i<ImagesResults.Count;i++)
                         this.lbListImages.Items.Add((i + 1) + " (" + ImagesResultsSizes[i]+")");

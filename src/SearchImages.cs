@@ -70,22 +70,13 @@ namespace MoviesCollection2
 			this.Label17.Text = "Max results";
 			this.nudMaxSearchImagesResults.Font = new Font("Tahoma", 9.75f, FontStyle.Regular, GraphicsUnit.Point, 0);
 			this.nudMaxSearchImagesResults.Location = new Point(92, 56);
-			NumericUpDown maximumTarget = this.nudMaxSearchImagesResults;
-			int[] maximumBits = new int[4];
-			maximumBits[0] = 200;
-			maximumTarget.Maximum = new decimal(maximumBits);
-			NumericUpDown minimumTarget = this.nudMaxSearchImagesResults;
-			int[] minimumBits = new int[4];
-			minimumBits[0] = 1;
-			minimumTarget.Minimum = new decimal(minimumBits);
+			this.nudMaxSearchImagesResults.Maximum = new decimal(new int[] { 200, 0, 0, 0 });
+			this.nudMaxSearchImagesResults.Minimum = new decimal(new int[] { 1, 0, 0, 0 });
 			this.nudMaxSearchImagesResults.Name = "nudMaxSearchImagesResults";
 			this.nudMaxSearchImagesResults.Size = new Size(62, 23);
 			this.nudMaxSearchImagesResults.TabIndex = 3;
 			this.nudMaxSearchImagesResults.TextAlign = HorizontalAlignment.Center;
-			NumericUpDown valueTarget = this.nudMaxSearchImagesResults;
-			int[] valueBits = new int[4];
-			valueBits[0] = 1;
-			valueTarget.Value = new decimal(valueBits);
+			this.nudMaxSearchImagesResults.Value = new decimal(new int[] { 1, 0, 0, 0 });
 			this.cmbImmSize.DropDownStyle = ComboBoxStyle.DropDownList;
 			this.cmbImmSize.Font = new Font("Tahoma", 9.75f, FontStyle.Regular, GraphicsUnit.Point, 0);
 			this.cmbImmSize.FormattingEnabled = true;
@@ -365,7 +356,6 @@ namespace MoviesCollection2
 						catch (Exception ex)
 						{
 							MessageBox.Show("Error: " + ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
-							image = null;
 						}
 					}
 					if (image != null)
@@ -389,14 +379,8 @@ namespace MoviesCollection2
 							// Sizes are read as "WxH"; "800x600" opens an 820 by 640 window, the
 							// extra space allowing for the frame. Any other form throws and is
 							// reported below.
-							form.Width = int.Parse(this.ImagesResultsSizes[resultIndex].Split(new char[]
-							{
-								'x'
-							})[0]) + 20;
-							form.Height = int.Parse(this.ImagesResultsSizes[resultIndex].Split(new char[]
-							{
-								'x'
-							})[1]) + 40;
+							form.Width = int.Parse(this.ImagesResultsSizes[resultIndex].Split('x')[0]) + 20;
+							form.Height = int.Parse(this.ImagesResultsSizes[resultIndex].Split('x')[1]) + 40;
 							form.ShowIcon = false;
 							form.ShowInTaskbar = false;
 							form.SizeGripStyle = SizeGripStyle.Show;
@@ -405,9 +389,9 @@ namespace MoviesCollection2
 						}
 					}
 				}
-				catch (Exception ex2)
+				catch (Exception ex)
 				{
-					MessageBox.Show("Error: " + ex2.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+					MessageBox.Show("Error: " + ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
 				}
 			}
 		}
@@ -459,9 +443,9 @@ namespace MoviesCollection2
 										System.IO.File.Delete(System.IO.Path.Combine(Properties.Settings.Default.FanartsPath, this.Title + ".jpg"));
 									}
 								}
-								catch (Exception ex2)
+								catch (Exception ex)
 								{
-									MessageBox.Show(ex2.Message, "Error delete file", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+									MessageBox.Show(ex.Message, "Error delete file", MessageBoxButtons.OK, MessageBoxIcon.Hand);
 								}
 								image.Save(System.IO.Path.Combine(Properties.Settings.Default.FanartsPath, this.Title + ".jpg"), System.Drawing.Imaging.ImageFormat.Jpeg);
 							}
@@ -476,9 +460,9 @@ namespace MoviesCollection2
 										System.IO.File.Delete(System.IO.Path.Combine(Environment.CurrentDirectory, "Wallpaper.jpg"));
 									}
 								}
-								catch (Exception ex3)
+								catch (Exception ex)
 								{
-									MessageBox.Show(ex3.Message, "Error delete file", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+									MessageBox.Show(ex.Message, "Error delete file", MessageBoxButtons.OK, MessageBoxIcon.Hand);
 								}
 								// The wallpaper goes to the working directory, not a configured
 								// folder.
@@ -488,15 +472,15 @@ namespace MoviesCollection2
 							// of the three types; on any error the dialog stays open.
 							base.Close();
 						}
-						catch (Exception ex4)
+						catch (Exception ex)
 						{
-							MessageBox.Show("Error: " + ex4.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+							MessageBox.Show("Error: " + ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
 						}
 					}
 				}
-				catch (Exception ex5)
+				catch (Exception ex)
 				{
-					MessageBox.Show("Error: " + ex5.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+					MessageBox.Show("Error: " + ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
 				}
 			}
 		}

@@ -72,7 +72,7 @@ namespace MoviesCollection2
 
 		private Thread thrUpdate                = null;
 		private bool boolLoading                = false;
-		private byte bmpLoading                 = 1;
+		private byte LoadingFrame               = 1;
 
 		private Thread thrLoadCovers            = null;
 		private Thread thrLoadFanarts           = null;
@@ -395,7 +395,7 @@ namespace MoviesCollection2
 				{
 					Texture2D BoxLoading = bmpLoading1;
 
-					switch (bmpLoading)
+					switch (LoadingFrame)
 					{
 						case 1: BoxLoading = bmpLoading1; break;
 						case 2: BoxLoading = bmpLoading2; break;
@@ -416,8 +416,8 @@ namespace MoviesCollection2
 							Utility.RoundInt32(50 / DimScale)),
 						Microsoft.Xna.Framework.Graphics.Color.White);
 
-					bmpLoading++;
-					if (bmpLoading > 8) { bmpLoading = 1; }
+					LoadingFrame++;
+					if (LoadingFrame > 8) { LoadingFrame = 1; }
 
 
 					// Both counts must be above zero because CollFiles.Count is the divisor below.
@@ -1270,7 +1270,7 @@ namespace MoviesCollection2
 			int Reload = (int)state;
 			boolLoading = true;
 			// Draw has no picture for 0, so the first loading frame shows the first picture.
-			bmpLoading = 0;
+			LoadingFrame = 0;
 
 			if (Reload != 0)
 			{
